@@ -18,7 +18,8 @@ public class CaissePhysics : MonoBehaviour
 	#region Internal member variables
 	Vector3 mGroundDirection = Vector3.right;
 
-	bool mOnGround;
+	protected bool mOnGround;
+	protected bool mSprinting;
 	
 	bool mGoingRight = true;
 	
@@ -36,8 +37,8 @@ public class CaissePhysics : MonoBehaviour
 	
 	Vector3 mStartPosition;
 	
-	float origColliderCenterY;
-	float origColliderSizeY;
+	protected float origColliderCenterY;
+	protected float origColliderSizeY;
 	
 	#region Unity interface methods
 	public void Start()
@@ -57,7 +58,7 @@ public class CaissePhysics : MonoBehaviour
 		}
 	}
 	
-	public void Reset()
+	public virtual void Reset()
 	{
 		mOnGround = false;
 		mGroundDirection = Vector3.right;
@@ -102,7 +103,7 @@ public class CaissePhysics : MonoBehaviour
 			return;
 		}
 		
-		float accel = accelerationWalking;
+		float accel = mSprinting ? accelerationSprinting : accelerationWalking;
 		
 		rigidbody.AddForce(mGroundDirection * direction * accel, ForceMode.Acceleration);
 
@@ -149,7 +150,7 @@ public class CaissePhysics : MonoBehaviour
 		currentVelocity *= airFriction;
 		
 		float absSpeed = Mathf.Abs(currentVelocity.x);
-		float maxSpeed = maxSpeedWalking;
+		float maxSpeed = mSprinting ? maxSpeedSprinting : maxSpeedWalking;
 		if (absSpeed > maxSpeed) {
 			currentVelocity.x *= maxSpeed/absSpeed;
 		}

@@ -74,6 +74,8 @@ public abstract class SceneTest : IDisposable
 		GameObject player = new GameObject("Player");
 		player.tag = "Player";
 		player.transform.position = position;
+		// Turned so that its forward, which the push rays follow, is the level's +x.
+		player.transform.rotation = Quaternion.Euler(0, 90, 0);
 		BoxCollider box = player.AddComponent<BoxCollider>();
 		box.center = new Vector3(0, 1, 0);
 		box.size = new Vector3(1, 2, 1);

@@ -196,16 +196,16 @@ public class MiscTests : SceneTest
 		Assert.Equal(3, Application.loadedLevel);
 	}
 
-	void BonusFile(int found)
+	void WriteBonuses(int found)
 	{
 		string bonuses = string.Join("", Enumerable.Range(1, 7).Select(i => "<bonus" + i + "><paper>false</paper><artwork>" + (i <= found ? "true" : "false") + "</artwork></bonus" + i + ">"));
-		File.WriteAllText(Path.Combine(Folder, "milsabor.xml"), "<bonus><save1>" + bonuses + "</save1></bonus>");
+		File.WriteAllText(BonusFile, "<bonus><save1>" + bonuses + "</save1></bonus>");
 	}
 
 	[Fact]
 	public void J34_OutroOffersTheBonusLevelOnlyWhenEveryBonusIsFound()
 	{
-		BonusFile(6);
+		WriteBonuses(6);
 		Cutscene<OuttroCinematique>(new Vector3(10, 0, -10));
 		Press("NEXT");
 		Assert.False(Shows("Go to the secret level!"));
@@ -218,7 +218,7 @@ public class MiscTests : SceneTest
 	[Fact]
 	public void OutroSecretLevelWhenAllBonusesAreFound()
 	{
-		BonusFile(7);
+		WriteBonuses(7);
 		Cutscene<OuttroCinematique>(new Vector3(10, 0, -10));
 		Press("NEXT");
 		Assert.Equal("bonusLevel", Host.Focused);

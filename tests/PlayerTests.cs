@@ -16,7 +16,7 @@ public class PlayerTests : SceneTest
 	PlatformerPhysicsMOD Physics { get { return player.GetComponent<PlatformerPhysicsMOD>(); } }
 	Transform Model { get { return Controller.animatedPlayerModel; } }
 	Animation Clips { get { return Model.GetComponent<Animation>(); } }
-	BoxCollider Box { get { return player.GetComponent<BoxCollider>(); } }
+	BoxCollider Body { get { return player.GetComponent<BoxCollider>(); } }
 
 	static string HealthTexture() { return Host.Drawn.Single(r => r.Kind == "Texture").Image.name; }
 
@@ -44,10 +44,10 @@ public class PlayerTests : SceneTest
 		Physics.Reset();
 		Host.Press("Vertical");
 		Host.Frame();
-		Assert.Equal(1f, Box.size.y);
+		Assert.Equal(1f, Body.size.y);
 		Host.Release("Vertical");
 		Host.Frame();
-		Assert.Equal(2f, Box.size.y);
+		Assert.Equal(2f, Body.size.y);
 		Host.Press(KeyCode.R);
 		Host.Frame();
 		Host.Release(KeyCode.R);
@@ -90,13 +90,13 @@ public class PlayerTests : SceneTest
 
 		Physics.Crouch();
 		Physics.Crouch();
-		Assert.Equal(1f, Box.size.y);
-		Assert.Equal(0.5f, Box.center.y);
+		Assert.Equal(1f, Body.size.y);
+		Assert.Equal(0.5f, Body.center.y);
 		Host.Run(0.6f);
 		Assert.Equal(crouch.crouchingLocalPosition, axe.transform.localPosition);
 		Physics.UnCrouch();
-		Assert.Equal(2f, Box.size.y);
-		Assert.Equal(1f, Box.center.y);
+		Assert.Equal(2f, Body.size.y);
+		Assert.Equal(1f, Body.center.y);
 		Host.Run(0.6f);
 		Assert.Equal(crouch.standingLocalPosition, axe.transform.localPosition);
 
@@ -117,7 +117,7 @@ public class PlayerTests : SceneTest
 		Physics.Reset();
 		Assert.Equal(new Vector3(-4, 0, 0), player.transform.position);
 		Assert.Equal(Vector3.zero, player.rigidbody.velocity);
-		Assert.Equal(2f, Box.size.y);
+		Assert.Equal(2f, Body.size.y);
 	}
 
 	[Fact]

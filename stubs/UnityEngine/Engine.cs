@@ -18,7 +18,7 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None, Backspace, Return, Escape, Space, P, R,
+		Return, Escape, Space, P, R,
 		UpArrow, DownArrow, RightArrow, LeftArrow,
 		RightShift, LeftShift, LeftControl
 	}

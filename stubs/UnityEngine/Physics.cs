@@ -1,6 +1,4 @@
 // Stand-in for the Unity engine: box colliders, box raycasts, rigidbodies and the contacts the host sends.
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
 	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
@@ -46,7 +44,6 @@ namespace UnityEngine
 				default: velocity += force; break;
 			}
 		}
-		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
 
 		/// <summary>One fixed step: gravity when useGravity, then the body moves by its velocity.</summary>
 		internal void Step(float dt)

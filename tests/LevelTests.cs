@@ -18,22 +18,7 @@ public class LevelTests : SceneTest
 	}
 
 	PlatformerControllerMOD Controller { get { return player.GetComponent<PlatformerControllerMOD>(); } }
-	string HealthTexture() { return Host.Drawn.Single(r => r.Kind == "Texture").Image.name; }
 	static int Count(string name) { return GameObject.FindGameObjectsWithTag("Untagged").Count(g => g.name == name); }
-
-	Pickup Bonus(int id)
-	{
-		GameObject go = Box("Bonus", new Vector3(30, 1, 0), Vector3.one, "Bonus");
-		go.collider.isTrigger = true;
-		Pickup pickup = go.AddComponent<Pickup>();
-		pickup.bonus_ID = id;
-		pickup.sound = Clip("ding");
-		GameObject look = new GameObject("Look");
-		look.AddComponent<MeshRenderer>();
-		pickup.pickupPhysique = look.transform;
-		pickup.particleToControl = Particles("Sparks");
-		return pickup;
-	}
 
 	[Fact]
 	public void J19_CheckpointSetsRespawnRefillsLightsAndSavesCratesAndBonuses()

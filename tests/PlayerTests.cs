@@ -18,8 +18,6 @@ public class PlayerTests : SceneTest
 	Animation Clips { get { return Model.GetComponent<Animation>(); } }
 	BoxCollider Body { get { return player.GetComponent<BoxCollider>(); } }
 
-	static string HealthTexture() { return Host.Drawn.Single(r => r.Kind == "Texture").Image.name; }
-
 	[Fact]
 	public void J13_InputWalksSprintsJumpsCrouchesAndRestarts()
 	{
@@ -171,19 +169,6 @@ public class PlayerTests : SceneTest
 		Assert.False(Clips.IsPlaying("death"));
 		Assert.True(Controller.HasControl());
 		Assert.Equal("pv4", HealthTexture());
-	}
-
-	Pickup Bonus(int id)
-	{
-		GameObject go = Box("Bonus", new Vector3(30, 1, 0), Vector3.one, "Bonus");
-		go.collider.isTrigger = true;
-		Pickup pickup = go.AddComponent<Pickup>();
-		pickup.bonus_ID = id;
-		GameObject look = new GameObject("Look");
-		look.AddComponent<MeshRenderer>();
-		pickup.pickupPhysique = look.transform;
-		pickup.particleToControl = Particles("Sparks");
-		return pickup;
 	}
 
 	[Fact]

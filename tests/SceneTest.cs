@@ -100,6 +100,23 @@ public abstract class SceneTest : IDisposable
 		return player;
 	}
 
+	/// <summary>The texture HealthCircle drew in the last frame.</summary>
+	protected static string HealthTexture() { return Host.Drawn.Single(r => r.Kind == "Texture").Image.name; }
+
+	protected static Pickup Bonus(int id)
+	{
+		GameObject go = Box("Bonus", new Vector3(30, 1, 0), Vector3.one, "Bonus");
+		go.collider.isTrigger = true;
+		Pickup pickup = go.AddComponent<Pickup>();
+		pickup.bonus_ID = id;
+		pickup.sound = Clip("ding");
+		GameObject look = new GameObject("Look");
+		look.AddComponent<MeshRenderer>();
+		pickup.pickupPhysique = look.transform;
+		pickup.particleToControl = Particles("Sparks");
+		return pickup;
+	}
+
 	protected static Texture2D Texture(string name)
 	{
 		Texture2D texture = new Texture2D(1, 1);

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: the running scene, the frame loop, messages, coroutines, cloning and level loads.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -39,8 +38,7 @@ namespace UnityEngine
 			if (target == null) return false;
 			try
 			{
-				object result = target.Invoke(mb, target.GetParameters().Length == 1 ? new[] { arg } : null);
-				if (result is IEnumerator routine) mb.StartCoroutine(routine);
+				target.Invoke(mb, target.GetParameters().Length == 1 ? new[] { arg } : null);
 			}
 			catch (TargetInvocationException e)
 			{

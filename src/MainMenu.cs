@@ -186,8 +186,8 @@ public class MainMenu : MonoBehaviour
 			selectedMenuItem = menuSelection(menuOptions, selectedMenuItem, "up");
 		}
 		// The latch is released here rather than in the menus, so every menu shares the same
-		// one-step-per-press rule.
-		if (isPressingDPad && !DPadUp && !DPadDown)
+		// one-step-per-press rule; the horizontal D-pad of the options must be centred too.
+		if (isPressingDPad && !DPadUp && !DPadDown && Mathf.Abs(Input.GetAxisRaw("360_HorizontalDPad")) <= 0.6f)
 		{
 			isPressingDPad = false;
 		}

@@ -96,12 +96,13 @@ public class PauseMenu : MonoBehaviour {
 			if(isPressingDPad && !isMovingIndex1Up && !isMovingIndex1Down) {
 				isPressingDPad = false;
 			}
-			
-			if(isPressingGo) {
-				if(Input.GetKeyUp(KeyCode.Return) || Input.GetButtonUp("360_AButton"))
-					isPressingGo = false;
-			}
 
+		}
+		
+		// Released whatever the pause state: resuming with Enter lets the key go while unpaused.
+		if(isPressingGo) {
+			if(Input.GetKeyUp(KeyCode.Return) || Input.GetButtonUp("360_AButton"))
+				isPressingGo = false;
 		}
 
  	}
@@ -161,8 +162,11 @@ public class PauseMenu : MonoBehaviour {
 
 			if (GUI.Button (new Rect (optimalWidth/2-100, 300, 200, 30), "Restart the chapter")) {
 				
-				// timeScale is reset before loading because it carries over into the next scene.
+				// timeScale and the effects volume are reset before loading because they carry over
+				// into the next scene.
 				Time.timeScale = 1;
+				effectsVolumeValue = tempEffectsVolumeValue;
+				AdjustGameSettings();
 				changeMenuItems = true;
 				// The fade waits with WaitForSeconds, which runs on scaled time, so it would not
 				// finish while timeScale is 0.
@@ -173,6 +177,8 @@ public class PauseMenu : MonoBehaviour {
 
 			if (GUI.Button (new Rect (optimalWidth/2-100, 350, 200, 30), "Quit")) {
 				Time.timeScale = 1;
+				effectsVolumeValue = tempEffectsVolumeValue;
+				AdjustGameSettings();
 				StartCoroutine(FadeLoadLevel(0, 1));
 			}
 			
@@ -220,11 +226,15 @@ public class PauseMenu : MonoBehaviour {
 					break;
 				case "recommencer":
 					Time.timeScale = 1;
+					effectsVolumeValue = tempEffectsVolumeValue;
+					AdjustGameSettings();
 					changeMenuItems = true;
 					StartCoroutine(FadeLoadLevel(Application.loadedLevel, 1));
 					break;
 				case "quitter":
 					Time.timeScale = 1;
+					effectsVolumeValue = tempEffectsVolumeValue;
+					AdjustGameSettings();
 					StartCoroutine(FadeLoadLevel(0, 1));
 					break;
 				case "facebook":

@@ -54,6 +54,10 @@ public class PlatformerAnimationMOD : MonoBehaviour
 
 	public void PlayerHit()
 	{
+		// While dead, the death clip stays until PlayerLives.
+		if (mDead) {
+			return;
+		}
 		mHitTime = Time.time;
 		PlayClip("hit");
 	}

@@ -129,7 +129,11 @@ public class PlatformerControllerMOD : MonoBehaviour {
             foreach (GameObject c in caisses)
             {
                 if(c.GetComponent<ResetCaisse>()!=null)
+                {
+                    // A pushed crate is still the player's child: it leaves before the player's Reset.
+                    c.GetComponent<ResetCaisse>().ReturnToParent();
                     c.GetComponent<ResetCaisse>().Reset();
+                }
             }
         }
         GameObject[] bonuses = GameObject.FindGameObjectsWithTag("Bonus");

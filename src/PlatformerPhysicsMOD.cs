@@ -71,5 +71,6 @@ public class PlatformerPhysicsMOD : CaissePhysics
 	{
 		base.Reset();
 		UnCrouch();
+		StopSprint();
 	}
 }

@@ -204,6 +204,12 @@ public class MenuTests : SceneTest
 		Assert.Equal(0.1f, settings.GetAxeRotationSpeed(), 3);
 		for (int i = 0; i < 25; i++) Tap(KeyCode.RightArrow);
 		Assert.Equal(2f, settings.GetAxeRotationSpeed(), 3);
+		// A held D-pad steps once.
+		Host.SetAxis("360_HorizontalDPad", -1);
+		Host.Run(0.08f);
+		Host.SetAxis("360_HorizontalDPad", 0);
+		Host.Frame();
+		Assert.Equal(1.9f, settings.GetAxeRotationSpeed(), 3);
 		Rect music = Drawn("musique").Rect;
 		Host.Click(music.x + music.width * 0.25f, music.y + 1);
 		Host.Frame();

@@ -163,12 +163,19 @@ public class MiscTests : SceneTest
 		Tap(KeyCode.Return);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(0.55f, settings.GetEffectsVolume(), 4);
+		// Enter was let go while unpaused: the next pause still takes the first Enter.
+		Host.Press("360_StartButton");
+		Host.Frame();
+		Host.Release("360_StartButton");
+		Tap(KeyCode.Return);
+		Assert.Equal(1f, Time.timeScale);
 
 		Tap(KeyCode.P);
 		Press("Support us !\nLike our facebook page !");
 		Assert.Contains("OpenURL: https://www.facebook.com/ExampleGamePage", Host.Logs);
 		Press("Quit");
 		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(0.55f, settings.GetEffectsVolume(), 4);
 		Host.Run(1.1f);
 		Assert.Equal(0, Application.loadedLevel);
 	}
@@ -257,12 +264,14 @@ public class MiscTests : SceneTest
 			axe.tag = "AxeMusical";
 			other = new GameObject("Other speaker");
 			other.tag = "HautParleurMagique";
+			other.AddComponent<PersistanceObjet>();
 		};
 		Application.LoadLevel(3);
 		Host.Frame();
 		Host.Frame();
 		Assert.False(settings);
 		Assert.False(other.activeSelf);
+		Assert.True(magic.activeSelf);
 		Assert.Equal(axe.transform, magic.transform.parent);
 		Assert.Equal(new Vector3(0, 25, 5), magic.transform.localPosition);
 		Assert.Equal(new Vector3(0, -25, 5), techno.transform.localPosition);

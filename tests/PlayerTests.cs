@@ -46,9 +46,12 @@ public class PlayerTests : SceneTest
 		Host.Release("Vertical");
 		Host.Frame();
 		Assert.Equal(2f, Body.size.y);
+		// Shift let go during the death sequence, where the controller does not read it.
+		Host.Press(KeyCode.LeftShift);
 		Host.Press(KeyCode.R);
 		Host.Frame();
 		Host.Release(KeyCode.R);
+		Host.Release(KeyCode.LeftShift);
 		Assert.False(Controller.HasControl());
 		Host.Run(2.6f);
 		Assert.True(Controller.HasControl());
@@ -57,6 +60,9 @@ public class PlayerTests : SceneTest
 		Host.SetAxis("Horizontal", 1);
 		Host.Run(0.5f);
 		Assert.Equal(Vector3.zero, player.transform.position);
+		Controller.GiveControl();
+		Host.Run(1f);
+		Assert.Equal(15f, player.rigidbody.velocity.x, 2);
 	}
 
 	[Fact]
@@ -152,17 +158,21 @@ public class PlayerTests : SceneTest
 		PortalBonusManager bonuses = portal.AddComponent<PortalBonusManager>();
 		Pickup bonus = Bonus(4);
 		Host.Frame();
-		crate.transform.position = new Vector3(8, 0.5f, 0);
 		bonus.SendMessage("OnTriggerEnter", player.collider);
+		// The player dies while pushing the crate.
 		player.transform.position = new Vector3(20, 0, 0);
+		crate.transform.position = new Vector3(21, 1, 0);
+		player.SendMessage("OnCollisionStay", Host.Contact(crate.collider, new Vector3(20.5f, 1, 0), Vector3.left));
+		Assert.Equal(player.transform, crate.transform.parent);
 		Controller.HitPlayer(1);
 		Host.Run(0.6f);
 		Controller.KillPlayer();
 		Host.Run(2.4f);
 		Assert.False(Controller.HasControl());
-		Assert.Equal(new Vector3(8, 0.5f, 0), crate.transform.position);
+		Assert.Equal(new Vector3(21, 1, 0), crate.transform.position);
 		Host.Run(0.2f);
 		Assert.Equal(new Vector3(5, 0.5f, 0), crate.transform.position);
+		Assert.Null(crate.transform.parent);
 		Assert.Empty(bonuses.getCollectedBonusList());
 		Assert.True(bonus.pickupPhysique.renderer.enabled);
 		Assert.Equal(Vector3.zero, player.transform.position);
@@ -205,6 +215,8 @@ public class PlayerTests : SceneTest
 		Host.Run(0.6f);
 		Assert.True(Clips.IsPlaying("walk"));
 		Controller.KillPlayer();
+		Host.Frame();
+		Controller.HitPlayer(1);
 		Host.Run(2f);
 		Assert.True(Clips.IsPlaying("death"));
 		Host.Run(0.6f);

@@ -152,7 +152,9 @@ namespace UnityEngine
 				if (go.transform.parent == null && !go.keepOnLoad) DestroyNow(go);
 			Application.loadedLevel = level;
 			if (Host.SceneBuilder != null) Host.SceneBuilder(level);
-			foreach (MonoBehaviour mb in Live()) Send(mb, "OnLevelWasLoaded", level, true);
+			// A behaviour disabled or destroyed by an earlier one's message is skipped.
+			foreach (MonoBehaviour mb in Live())
+				if (!mb.destroyed && mb.gameObject.activeInHierarchy) Send(mb, "OnLevelWasLoaded", level, true);
 		}
 
 		internal static Object Clone(Object original, Vector3 position, Quaternion rotation)

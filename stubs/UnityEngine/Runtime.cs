@@ -65,10 +65,11 @@ namespace UnityEngine
 			return live;
 		}
 
-		static void Broadcast(string name)
+		/// <summary>A behaviour disabled or destroyed by an earlier one's message is skipped.</summary>
+		static void Broadcast(string name, object arg = null, bool hasArg = false)
 		{
 			foreach (MonoBehaviour mb in Live())
-				if (!mb.destroyed && mb.gameObject.activeInHierarchy) Send(mb, name, null, false);
+				if (!mb.destroyed && mb.gameObject.activeInHierarchy) Send(mb, name, arg, hasArg);
 		}
 
 		internal static void Advance(MonoBehaviour owner, Coroutine c)
@@ -152,9 +153,7 @@ namespace UnityEngine
 				if (go.transform.parent == null && !go.keepOnLoad) DestroyNow(go);
 			Application.loadedLevel = level;
 			if (Host.SceneBuilder != null) Host.SceneBuilder(level);
-			// A behaviour disabled or destroyed by an earlier one's message is skipped.
-			foreach (MonoBehaviour mb in Live())
-				if (!mb.destroyed && mb.gameObject.activeInHierarchy) Send(mb, "OnLevelWasLoaded", level, true);
+			Broadcast("OnLevelWasLoaded", level, true);
 		}
 
 		internal static Object Clone(Object original, Vector3 position, Quaternion rotation)

@@ -50,14 +50,14 @@ public class CaisseChangeMasse : MonoBehaviour {
 		{
 			if(caissePhysique.rigidbody != null)
 			{
-				caissePhysique.rigidbody.mass = masseTechno;
+				caissePhysique.rigidbody.mass = masseMagique;
 			}
 		}
 		if(insideTechno && !insideMagic && !isTechno)
 		{
 			if(caissePhysique.rigidbody != null)
 			{
-				caissePhysique.rigidbody.mass = masseMagique;
+				caissePhysique.rigidbody.mass = masseTechno;
 			}
 			
 		}

@@ -178,12 +178,12 @@ public class CaissePhysics : MonoBehaviour
 
 		RaycastHit hit;
 		int maxDistance = 4;
-		if (Physics.Raycast(rightOrigin, direction, out hit, maxDistance) && hit.distance<traceLen+errMargin) {
+		// HitGround records walkable ground and answers whether it found it; a steep hit tries the
+		// other ray, then counts as air.
+		if (Physics.Raycast(rightOrigin, direction, out hit, maxDistance) && hit.distance<traceLen+errMargin && HitGround(rightOrigin, hit)) {
 			
-			HitGround(rightOrigin, hit);
-		} else if (Physics.Raycast(leftOrigin, direction, out hit, maxDistance) && hit.distance<traceLen+errMargin) {
+		} else if (Physics.Raycast(leftOrigin, direction, out hit, maxDistance) && hit.distance<traceLen+errMargin && HitGround(leftOrigin, hit)) {
 			
-			HitGround(leftOrigin, hit);
 		} else {
 			
 			mOnGround = false;
@@ -191,7 +191,7 @@ public class CaissePhysics : MonoBehaviour
 		}
 	}
 	
-	void HitGround(Vector3 origin,RaycastHit hit)
+	bool HitGround(Vector3 origin,RaycastHit hit)
 	{
 		// The normal rotated a quarter turn gives the surface direction. Example: normal (0,1,0)
 		// gives (1,0,0).
@@ -209,6 +209,7 @@ public class CaissePhysics : MonoBehaviour
 		{
 			Debug.DrawLine(hit.point,hit.point+mGroundDirection,Color.grey);
 		}
+		return angle <= maxGroundWalkingAngle;
 	}
 	
 	void UpdateWallInfo()

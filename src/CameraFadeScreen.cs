@@ -75,6 +75,8 @@ public class CameraFadeScreen : MonoBehaviour {
 	{
 	    if (fadeDuration <= 0.0f)
 	    {
+	        // The target moves too, so OnGUI sees the fade as done.
+	        m_TargetScreenOverlayColor = newScreenOverlayColor;
 	        SetScreenOverlayColor(newScreenOverlayColor);
 	    }
 	    else
@@ -89,6 +91,7 @@ public class CameraFadeScreen : MonoBehaviour {
 		changeLevel = true;
 		if (fadeDuration <= 0.0f)
 		{
+			m_TargetScreenOverlayColor = newScreenOverlayColor;
 			SetScreenOverlayColor(newScreenOverlayColor);
 		}
 		else

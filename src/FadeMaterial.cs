@@ -93,6 +93,8 @@ public class FadeMaterial : MonoBehaviour {
 			
 			if(fading)
 			{
+				// Mid-fade, the whole way runs from 0 and the share of it left keeps the speed.
+				startAlpha = 0.0f;
 				float totalDelta = destAlpha - c.a;
 				
 				float percentDelta = totalDelta / (destAlpha - startAlpha);
@@ -135,6 +137,7 @@ public class FadeMaterial : MonoBehaviour {
 			
 			if(fading)
 			{
+				startAlpha = 1.0f;
 				float totalDelta = destAlpha - c.a;
 				
 				float percentDelta = totalDelta / (destAlpha - startAlpha);

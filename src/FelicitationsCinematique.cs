@@ -17,7 +17,8 @@ public class FelicitationsCinematique : MonoBehaviour {
 
 	
 	/// <summary>
-	/// The camera moves to cameraPath[currentIndex]. The index stays at -1 until the first advance.
+	/// The camera moves to cameraPath[currentIndex]. The index stays at -1 until the first advance
+	/// or StartCutscene.
 	/// </summary>
 	public Transform[] cameraPath;
 	public float travelDuration = 1.0f;
@@ -114,6 +115,14 @@ public class FelicitationsCinematique : MonoBehaviour {
 			
 			}
 
+			// Enter or A advances once a press: the latch is released when the key or button is.
+			if(isPressingGo == true && (Input.GetKeyUp(KeyCode.Return) || Input.GetButtonUp("360_AButton")))
+			{
+				
+				isPressingGo = false;
+			
+			}
+
 	}
 	
 	public void StartCutscene()
@@ -122,6 +131,7 @@ public class FelicitationsCinematique : MonoBehaviour {
 		if(!sequenceStarted)
 		{
 			sequenceStarted = true;
+			currentIndex = 0;
 		}
 		
 	}
@@ -246,7 +256,7 @@ public class FelicitationsCinematique : MonoBehaviour {
 
 		GUI.FocusControl(menuOptions[selectedMenuItem]);
 		
-		// isPressingGo is never cleared, so Enter or A advances only once.
+		// isPressingGo is cleared in Update when Enter or A is released.
 		if(isPressingGo == false)
 		{
 			if(Input.GetKeyDown(KeyCode.Return) || Input.GetButton("360_AButton"))

@@ -171,6 +171,8 @@ public class HealthBar : MonoBehaviour {
 		
 			if(curhp > maxhp)
 			curhp = maxhp;
+			if(curhp < 0)
+			curhp = 0;
 		
 		// gameOver makes the death sound play only once, until Reset is called.
 		if(curhp <= 0 && !gameOver)

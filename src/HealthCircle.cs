@@ -137,10 +137,11 @@ public class HealthCircle : MonoBehaviour {
 			curhp += (int) (adj * Time.deltaTime);
 
 			
-			// There is no lower clamp here apart from the death branch, which sets values of 0 or
-			// less to 0.
+			// Health stays within 0 and maxhp, also for damage after death.
 			if(curhp > maxhp)
 			curhp = maxhp;
+			if(curhp < 0)
+			curhp = 0;
 		
 			if(curhp <= 0 && !gameOver)
 			{

@@ -26,7 +26,8 @@ public class IntroCinematique : MonoBehaviour {
 	private Vector3 velocity = Vector3.zero;
 	public float distanceThreshold = 0.1f;
 	/// <summary>
-	/// The index is -1 until NEXT is first pressed, which moves the camera to the first path point.
+	/// The index is -1 until NEXT is first pressed or StartCutscene is called, which moves the
+	/// camera to the first path point.
 	/// </summary>
 	private int currentIndex =-1;
 
@@ -60,6 +61,7 @@ public class IntroCinematique : MonoBehaviour {
 		if(!sequenceStarted)
 		{
 			sequenceStarted = true;
+			currentIndex = 0;
 		}
 		
 	}

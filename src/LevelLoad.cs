@@ -17,6 +17,8 @@ public class LevelLoad : MonoBehaviour {
 	
 	bool n1s2 = false;
 	
+	bool n3 = false;
+	
 	/// <summary>
 	/// This guard is shared by both overloads, so only one level load can ever start.
 	/// </summary>
@@ -201,6 +203,11 @@ public class LevelLoad : MonoBehaviour {
 									n1s2 = bool.Parse(cou.InnerText);
 								}
 
+								if(cou.Name == "level3")
+								{
+									n3 = bool.Parse(cou.InnerText);
+								}
+
 
 				
 							
@@ -253,6 +260,14 @@ public class LevelLoad : MonoBehaviour {
 
 					
 					StartCoroutine(FadeLoadLevel("N1S2", 2.0f));
+					
+				}
+
+				else if(n3)
+				{
+
+					
+					StartCoroutine(FadeLoadLevel("N3", 2.0f));
 					
 				}
 

@@ -99,10 +99,10 @@ public class MainMenu : MonoBehaviour
 	private int selectedGameIndex = 1;
 
 	/// <summary>
-	/// Stays at 100 until the splash coroutine sets it, so while Time.time is under 100 the fade
-	/// factor clamps to 0 and the logo stays fully opaque during the 3 s hold.
+	/// Stays infinite until the splash coroutine sets it, so the fade factor clamps to 0 and the
+	/// logo stays fully opaque during the 3 s hold, however long the game has run.
 	/// </summary>
-	private float chronoFadeStart = 100f;
+	private float chronoFadeStart = Mathf.Infinity;
 
 	private float chronoFadeDuration = 2f;
 
@@ -110,7 +110,8 @@ public class MainMenu : MonoBehaviour
 
 	private GUIStyle centerText;
 
-	private string[] menuOptions;
+	// Empty until a menu builds its list, so arrows during the splash have nothing to move.
+	private string[] menuOptions = new string[0];
 
 	private int selectedMenuItem;
 
@@ -937,6 +938,8 @@ public class MainMenu : MonoBehaviour
 			{
 				audioSource.PlayOneShot(backSound);
 				bonusPopup = false;
+				// The gallery's own list comes back for the keyboard and the gamepad.
+				changeMenuItems = true;
 			}
 			
 			// Affichage numero bonus

@@ -70,9 +70,12 @@ public class MentorResize : MonoBehaviour {
 		destPosition = openLocalPosition;
 		startScale = transform.localScale;
 		destScale = openLocalScale;
-		// A reversal mid-move keeps the speed: offset is the share of the path left to cover.
-		// Example: duration 1 and offset 0.25 gives destTime now+0.25 and startTime now-0.75.
+		// A reversal mid-move keeps the speed: the move runs from the closed pose and offset is
+		// the share of the path left to cover. Example: duration 1 and offset 0.25 gives destTime
+		// now+0.25 and startTime now-0.75.
 		if(moving){
+			startPosition = closedLocalPosition;
+			startScale = closedLocalScale;
 			float offset = 0.0f;
 			// Guards the division when already at the target; offset then stays 0, so progress is
 			// at 1 and the move ends on the next frame.
@@ -95,6 +98,8 @@ public class MentorResize : MonoBehaviour {
 		destScale = closedLocalScale;
 		if(moving){
 			
+			startPosition = openLocalPosition;
+			startScale = openLocalScale;
 			float offset = 0.0f;
 			if((destPosition - startPosition).magnitude != 0.0f){
 				offset = (destPosition - transform.localPosition).magnitude / (destPosition - startPosition).magnitude;

@@ -9,6 +9,9 @@ public class MorphingSprite : MonoBehaviour {
 	public GameObject objetPlat;
 	public Material spriteMorph;
 	private bool morphing = false;
+	// The material last given to objetPlat: reading renderer.material back gives a per-object
+	// instance, which never equals the asset.
+	private Material shownMaterial;
 	public Material material_mag;
 	public Material material_tech;
 	public int uvAnimationTileX = 24;
@@ -79,8 +82,9 @@ public class MorphingSprite : MonoBehaviour {
 		if(morphing){
 			// The morph material is assigned only once, since reading and assigning
 			// renderer.material works on a per-object instance.
-			if(objetPlat.renderer.material != spriteMorph){
+			if(shownMaterial != spriteMorph){
 				objetPlat.renderer.material = spriteMorph;
+				shownMaterial = spriteMorph;
 			}
 			// The clamp holds the morph on its last frame. Example: 15 rows at 40 fps reach frame
 			// 14 after 0.35 s, which ends the morph.
@@ -110,7 +114,7 @@ public class MorphingSprite : MonoBehaviour {
 			if(reverse){
 				// The idle sheet layout and material are set only when the material is not already
 				// the idle one, so this does not repeat each frame.
-				if(	objetPlat.renderer.material != material_mag){
+				if(	shownMaterial != material_mag){
 					if(gameObject.tag == "PlateformeHorizontale"){
 						SetAnimationTileUV(nbColonnes_SpritePF_Mag_Horizontale, nbLignes_SpritePF_Mag_Horizontale, fps_SpritePF_Mag_Horizontale);
 					}else if(gameObject.tag == "PlateformeVerticale"){
@@ -121,9 +125,10 @@ public class MorphingSprite : MonoBehaviour {
 						SetAnimationTileUV(1, 1, 1);
 					}
 					objetPlat.renderer.material = material_mag;
+					shownMaterial = material_mag;
 				}
 			}else{
-				if(	objetPlat.renderer.material != material_tech){
+				if(	shownMaterial != material_tech){
 					if(gameObject.tag == "PlateformeHorizontale"){
 						SetAnimationTileUV(nbColonnes_SpritePF_Tech_Horizontale, nbLignes_SpritePF_Tech_Horizontale, fps_SpritePF_Tech_Horizontale);
 					}else if(gameObject.tag == "PlateformeVerticale"){
@@ -134,6 +139,7 @@ public class MorphingSprite : MonoBehaviour {
 						SetAnimationTileUV(1, 1, 1);
 					}
 					objetPlat.renderer.material = material_tech;
+					shownMaterial = material_tech;
 				}
 			}
 		

@@ -50,7 +50,7 @@ public class OuttroCinematique : MonoBehaviour {
 		if(sequenceStarted && !sequenceCompleted) {			
 			// SmoothDamp eases toward the current waypoint over travelDuration, keeping velocity
 			// between frames; currentIndex is at least 0 here because sequenceStarted is only set
-			// alongside an increment.
+			// alongside an increment or by StartCutscene, which starts at the first point.
 			transform.position = Vector3.SmoothDamp(transform.position, cameraPath[currentIndex].position, ref velocity, travelDuration);
 		}
 
@@ -97,6 +97,7 @@ public class OuttroCinematique : MonoBehaviour {
 		// We start the sequence
 		if(!sequenceStarted){			
 			sequenceStarted = true;
+			currentIndex = 0;
 		}
 	}
 	

@@ -81,7 +81,8 @@ public class PauseMenu : MonoBehaviour {
 			//menu handling
 			float goOptionInputValue = Input.GetAxisRaw("360_VerticalDPad");
 			// Same dead-zone and latch scheme as the cutscene menu: a held D-pad moves the
-			// selection once per push.
+			// selection once per push. The latch is shared with the options' horizontal D-pad,
+			// so both must be centred to release it.
 			bool isMovingIndex1Down = goOptionInputValue < -0.6f;
 			bool isMovingIndex1Up = goOptionInputValue > 0.6f;
 			
@@ -93,7 +94,7 @@ public class PauseMenu : MonoBehaviour {
 				isPressingDPad = true;				
 				selectedMenuItem = menuSelection(menuOptions,selectedMenuItem,"up");				
 			}
-			if(isPressingDPad && !isMovingIndex1Up && !isMovingIndex1Down) {
+			if(isPressingDPad && !isMovingIndex1Up && !isMovingIndex1Down && Mathf.Abs(Input.GetAxisRaw("360_HorizontalDPad")) <= 0.3f) {
 				isPressingDPad = false;
 			}
 
@@ -408,9 +409,9 @@ public class PauseMenu : MonoBehaviour {
 					break;
 			}				
 		}
-		// The latch is shared with vertical navigation and released here only when the horizontal
-		// axis is centred.
-		if(isPressingDPad && !isMovingHorizontalRight && !isMovingHorizontalLeft) {
+		// The latch is shared with vertical navigation and released here only when both axes are
+		// centred.
+		if(isPressingDPad && !isMovingHorizontalRight && !isMovingHorizontalLeft && Mathf.Abs(Input.GetAxisRaw("360_VerticalDPad")) <= 0.6f) {
 			isPressingDPad = false;
 		}
 		

@@ -40,11 +40,17 @@ public class PlayerGrabCaisse : MonoBehaviour {
 					info.transform.parent = transform;
 					SendMessage("StartedPushing");
 				}
+				// The pushed crate is let go once the ray meets something else, a wall or another
+				// object; a crate only touched keeps its parent.
+				else if (info.transform.parent == transform)
+				{
+					info.transform.parent = null;
+					SendMessage("StoppedPushing");
+				}
 			} 
 			else 
 			{
-				// Released only when the ray hits nothing; hitting another object keeps the
-				// current parent.
+				// Released when the ray hits nothing.
 				info.transform.parent = null;
 				SendMessage("StoppedPushing");
 			}

@@ -73,6 +73,12 @@ public class TourelleVH90LanceMissiles : MonoBehaviour {
 		{
 				missileLaunching = true;
 				yield return new WaitForSeconds (seconds);
+				// A world that turned magic during the wait cancels the launch; Update queues the
+				// next one once it is techno again.
+				if (!isTechno){
+						missileLaunching = false;
+						yield break;
+				}
 				
 				// Smoke and missile both appear 1.5 units along the turret's negative right axis.
 				Instantiate(smokePrefab, transform.position - transform.right * 1.5f, transform.localRotation);

@@ -49,8 +49,9 @@ public class XBox360_Axe : MonoBehaviour {
 								curr_cursor_dir.Normalize();
 								// Acos of the dot product gives the unsigned angle and the cross
 								// product's sign gives its direction. For example, from (1,0) to
-								// (0,1) gives 90 degrees with a positive cross product, so +90.
-								float arc_cos = Mathf.Acos( initial_cusror_dir.x * curr_cursor_dir.x + initial_cusror_dir.y * curr_cursor_dir.y ) * Mathf.Rad2Deg;
+								// (0,1) gives 90 degrees with a positive cross product, so +90. The
+								// clamp keeps a rounded dot product of the same direction at 1.
+								float arc_cos = Mathf.Acos( Mathf.Clamp( initial_cusror_dir.x * curr_cursor_dir.x + initial_cusror_dir.y * curr_cursor_dir.y, -1f, 1f ) ) * Mathf.Rad2Deg;
 								if( initial_cusror_dir.x * curr_cursor_dir.y - initial_cusror_dir.y * curr_cursor_dir.x < 0 )
 										arc_cos = -arc_cos;
 								

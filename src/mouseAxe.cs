@@ -50,8 +50,9 @@ public class mouseAxe : MonoBehaviour
 										// Example: the drag starts at (1,0) and the cursor is now
 										// at (0,-1). The dot product is 0, giving 90 degrees; the
 										// cross product is -1, so the result is -90 and z becomes
-										// the start angle minus 90.
-										float arc_cos = Mathf.Acos (_initial_cursor_dir.x * curr_cursor_dir.x + _initial_cursor_dir.y * curr_cursor_dir.y) * Mathf.Rad2Deg;
+										// the start angle minus 90. The clamp keeps a rounded dot
+										// product of the same direction at 1.
+										float arc_cos = Mathf.Acos (Mathf.Clamp (_initial_cursor_dir.x * curr_cursor_dir.x + _initial_cursor_dir.y * curr_cursor_dir.y, -1f, 1f)) * Mathf.Rad2Deg;
 										if (_initial_cursor_dir.x * curr_cursor_dir.y - _initial_cursor_dir.y * curr_cursor_dir.x < 0)
 												arc_cos = -arc_cos;
 										

@@ -126,7 +126,7 @@ public class MenuTests : SceneTest
 	[Fact]
 	public void J5_ContinueLoadsTheSavedLevelByNameAfterAFade()
 	{
-		Slots(Slot(1, "Ana", "level0_seq3"));
+		Slots(Slot(1, "Ana", "level3"));
 		PastSplash();
 		Tap(KeyCode.Return);
 		Tap(KeyCode.Return);
@@ -134,7 +134,7 @@ public class MenuTests : SceneTest
 		Tap(KeyCode.Return);
 		Assert.Equal("Ana", settings.GetPlayerName());
 		Host.Run(2.1f);
-		Assert.Equal("N0S3", Application.loadedLevelName);
+		Assert.Equal("N3", Application.loadedLevelName);
 	}
 
 	[Fact]

@@ -66,6 +66,14 @@ public class MiscTests : SceneTest
 		Host.Frame();
 		Assert.Equal(turned, mouse.transform.up);
 		Host.MouseButton(0, false);
+		Host.Frame();
+		// A drag held where it began turns nothing, though the dot product rounds above 1.
+		Host.MoveMouse(481, 304);
+		Host.MouseButton(0, true);
+		Host.Frame();
+		Host.Frame();
+		Assert.Equal(turned, mouse.transform.up);
+		Host.MouseButton(0, false);
 
 		GameObject pad = new GameObject("Pad axe");
 		pad.AddComponent<XBox360_Axe>();
@@ -73,6 +81,13 @@ public class MiscTests : SceneTest
 		Host.Frame();
 		Host.SetAxis("360_RightStickVertical", 0);
 		Host.SetAxis("360_RightStickHorizontal", 1);
+		Host.Frame();
+		Assert.Equal(turned, pad.transform.up);
+		Host.SetAxis("360_RightStickHorizontal", 0);
+		Host.Frame();
+		Host.SetAxis("360_RightStickHorizontal", 1);
+		Host.SetAxis("360_RightStickVertical", 0.02f);
+		Host.Frame();
 		Host.Frame();
 		Assert.Equal(turned, pad.transform.up);
 	}
@@ -108,11 +123,17 @@ public class MiscTests : SceneTest
 		Assert.True(overlay.GetPixel(0, 0).a < 0.5f);
 		Host.Run(1.1f);
 		Assert.True(overlay.GetPixel(0, 0).a < 0.001f);
-		Host.SetLevels(8, Program.Levels);
+		Host.SetLevels(7, Program.Levels);
+		Host.SceneBuilder = level => LevelCamera();
 		fade.StartFadeToNextLevel(Color.black, 1);
 		Host.Run(0.9f);
-		Assert.Equal(8, Application.loadedLevel);
+		Assert.Equal(7, Application.loadedLevel);
 		Host.Run(0.2f);
+		Assert.Equal(8, Application.loadedLevel);
+		// With no duration, once the scene has opened, the last level goes on to the first at once.
+		Host.Run(3.1f);
+		Camera.mainCamera.GetComponent<CameraFadeScreen>().StartFadeToNextLevel(Color.black, 0);
+		Host.Frame();
 		Assert.Equal(0, Application.loadedLevel);
 	}
 
@@ -148,8 +169,14 @@ public class MiscTests : SceneTest
 		Assert.Equal("inverser", Host.Focused);
 		Tap(KeyCode.Return);
 		Assert.True(settings.GetInvertedControls());
-		Tap(KeyCode.DownArrow);
-		Tap(KeyCode.RightArrow);
+		Host.SetAxis("360_VerticalDPad", -1);
+		Host.Run(0.1f);
+		Host.SetAxis("360_VerticalDPad", 0);
+		Host.Frame();
+		Host.SetAxis("360_HorizontalDPad", 1);
+		Host.Run(0.1f);
+		Host.SetAxis("360_HorizontalDPad", 0);
+		Host.Frame();
 		Assert.Equal(0.35f, settings.GetMusicVolume(), 4);
 		Tap(KeyCode.DownArrow);
 		Tap(KeyCode.RightArrow);
@@ -192,7 +219,7 @@ public class MiscTests : SceneTest
 	public void J34_IntroMovesAlongItsPathThenFadesToTheNextLevel()
 	{
 		GameObject camera = Cutscene<IntroCinematique>(new Vector3(10, 0, -10), new Vector3(20, 0, -10));
-		Press("NEXT");
+		camera.GetComponent<IntroCinematique>().StartCutscene();
 		Host.Run(5f);
 		Assert.Equal(10f, camera.transform.position.x, 1);
 		Press("NEXT");
@@ -237,12 +264,15 @@ public class MiscTests : SceneTest
 	[Fact]
 	public void J34_FelicitationsStepsItsPathThenLoadsTheNextLevel()
 	{
-		GameObject camera = Cutscene<FelicitationsCinematique>(new Vector3(10, 0, -10), new Vector3(20, 0, -10));
+		GameObject camera = Cutscene<FelicitationsCinematique>(new Vector3(10, 0, -10), new Vector3(20, 0, -10), new Vector3(30, 0, -10));
+		camera.GetComponent<FelicitationsCinematique>().StartCutscene();
+		Host.Run(5f);
+		Assert.Equal(10f, camera.transform.position.x, 1);
 		Press("Back to Menu");
 		Tap(KeyCode.Return);
 		Host.Run(5f);
-		Assert.Equal(20f, camera.transform.position.x, 1);
-		Press("Back to Menu");
+		Assert.Equal(30f, camera.transform.position.x, 1);
+		Tap(KeyCode.Return);
 		Host.Run(2.1f);
 		Assert.Equal(3, Application.loadedLevel);
 	}

@@ -194,7 +194,7 @@ public class PlayerTests : SceneTest
 		Assert.True(Clips.IsPlaying("idle"));
 		Assert.Equal(-1f, Model.localScale.z);
 
-		// The push ray follows the facing: a crate on the left is pushed, none on the right.
+		// The push ray follows the facing: a crate on the left is pushed, a wall on the right lets it go.
 		Vector3 at = player.transform.position;
 		GameObject crate = Box("Crate", at + new Vector3(-1, 1, 0), Vector3.one, "Caisse");
 		player.SendMessage("OnCollisionStay", Host.Contact(crate.collider, at, Vector3.right));
@@ -204,6 +204,7 @@ public class PlayerTests : SceneTest
 		Host.SetAxis("Horizontal", 1);
 		Host.Run(0.2f);
 		Assert.Equal(1f, Model.localScale.z);
+		Box("Wall", player.transform.position + new Vector3(3, 1, 0), Vector3.one);
 		player.SendMessage("OnCollisionStay", Host.Contact(crate.collider, at, Vector3.right));
 		Assert.Null(crate.transform.parent);
 		Host.Frame();

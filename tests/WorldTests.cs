@@ -116,6 +116,10 @@ public class WorldTests : SceneTest
 		Assert.Equal(0.5f, crate.rigidbody.mass);
 		mass.ChangeToTechno();
 		Assert.Equal(10f, crate.rigidbody.mass);
+		// Inside a magic zone, a techno crate takes the magic mass.
+		mass.insideMagic = true;
+		Host.Frame();
+		Assert.Equal(0.5f, crate.rigidbody.mass);
 
 		// A player standing on the crate rides it, until it leaves.
 		player.transform.position = new Vector3(0, 1, 0);
@@ -223,6 +227,12 @@ public class WorldTests : SceneTest
 		Host.Run(1.1f);
 		Assert.Equal(new Vector3(3, 3, 3), mentors.mentorMagique.transform.localScale);
 		Assert.Equal(Vector3.zero, mentors.mentorTechno.transform.localScale);
+		Assert.Equal(1f, sign.color.a);
+		// Coming back mid-fade, the sign fades in again at the same speed.
+		zone.SendMessage("OnTriggerExit", player.collider);
+		Host.Run(0.25f);
+		zone.SendMessage("OnTriggerEnter", player.collider);
+		Host.Run(0.3f);
 		Assert.Equal(1f, sign.color.a);
 		zone.SendMessage("OnTriggerExit", player.collider);
 		Host.Run(1.1f);

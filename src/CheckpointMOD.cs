@@ -15,7 +15,7 @@ public class CheckpointMOD : MonoBehaviour
 	void OnTriggerEnter(Collider other)
 	{
 		PlatformerPhysicsMOD controller = other.gameObject.GetComponent<PlatformerPhysicsMOD>();
-		PlatformerControllerMOD Platcontroller = other.gameObject.GetComponent<PlatformerControllerMOD>();
+		PlatformerControllerMOD platformController = other.gameObject.GetComponent<PlatformerControllerMOD>();
 
 
 		// If the object entering is the player...
@@ -25,7 +25,7 @@ public class CheckpointMOD : MonoBehaviour
 			controller.SetRespawnPoint(transform.position);
 			// Assumes the player also has a PlatformerControllerMOD; it is not null-checked like
 			// controller.
-			Platcontroller.RefillHealth();
+			platformController.RefillHealth();
 			objetPlat.renderer.material = material_CP_On;
 			//particle activation
 			particleToControl.GetComponent<ParticleSystem>().enableEmission = true;

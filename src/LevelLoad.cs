@@ -170,42 +170,42 @@ public class LevelLoad : MonoBehaviour {
 				
 						if(infoinSave.Name == "unlockedLevels")
 						{
-							XmlNodeList couPerM = infoinSave.ChildNodes;
+							XmlNodeList levels = infoinSave.ChildNodes;
 						
-							foreach(XmlNode cou in couPerM)
+							foreach(XmlNode levelItem in levels)
 							{
 							
-								if(cou.Name == "level0_seq1")
+								if(levelItem.Name == "level0_seq1")
 								{
 									// bool.Parse accepts only "true" or "false", ignoring case.
 									// Any other text throws and stops the load.
-									n0s1 = bool.Parse(cou.InnerText);
+									n0s1 = bool.Parse(levelItem.InnerText);
 								}
 							
-								if(cou.Name == "level0_seq2")
+								if(levelItem.Name == "level0_seq2")
 								{
-									n0s2 = bool.Parse(cou.InnerText);
+									n0s2 = bool.Parse(levelItem.InnerText);
 								}
 
-								if(cou.Name == "level0_seq3")
+								if(levelItem.Name == "level0_seq3")
 								{
-									n0s3 = bool.Parse(cou.InnerText);
+									n0s3 = bool.Parse(levelItem.InnerText);
 								}
 
 
-								if(cou.Name == "level1_seq1")
+								if(levelItem.Name == "level1_seq1")
 								{
-									n1s1 = bool.Parse(cou.InnerText);
+									n1s1 = bool.Parse(levelItem.InnerText);
 								}
 							
-								if(cou.Name == "level1_seq2")
+								if(levelItem.Name == "level1_seq2")
 								{
-									n1s2 = bool.Parse(cou.InnerText);
+									n1s2 = bool.Parse(levelItem.InnerText);
 								}
 
-								if(cou.Name == "level3")
+								if(levelItem.Name == "level3")
 								{
-									n3 = bool.Parse(cou.InnerText);
+									n3 = bool.Parse(levelItem.InnerText);
 								}
 
 

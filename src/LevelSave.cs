@@ -45,10 +45,10 @@ public class LevelSave : MonoBehaviour {
 		// Both methods build the same path from Application.dataPath, so the file name must stay
 		// identical in createFile and WriteToXml.
 		string filePath = appPath + "/bchbzk.xml";
-		bool flag = false;
+		bool exist = false;
 		if ( System.IO.File.Exists( filePath ) ) 
 		{
-			flag = true;
+			exist = true;
 		} else 
 		{
 			XmlWriterSettings objXmlWriterSettings = new XmlWriterSettings();
@@ -63,10 +63,10 @@ public class LevelSave : MonoBehaviour {
 			// Rechecked after writing, so the result reports whether the file is really on disk.
 			if ( System.IO.File.Exists( filePath ) ) 
 			{
-				flag = true;
+				exist = true;
 			}
 		}
-		return flag;
+		return exist;
 	}
 
 	public void WriteToXml()
@@ -91,7 +91,7 @@ public class LevelSave : MonoBehaviour {
 			// ChildNodes is read from a loaded root element, so this check passes whenever the
 			// file loads.
 			if (nodeList!=null) {
-				bool flag = false;
+				bool slotFound = false;
 				foreach(XmlNode childnode in nodeList)
 				{
 					// Slot elements are named "save" plus the index, so slot 2 is matched by the
@@ -156,12 +156,12 @@ public class LevelSave : MonoBehaviour {
 						nodeElement.AppendChild (level1_seq2);
 						nodeElement.AppendChild (level3);
 						childnode.AppendChild (nodeElement);
-						flag = true;	
+						slotFound = true;	
 					}
 				}
 				// No matching slot element was found, so a new one is appended at the end of the
 				// root.
-				if(!flag) {
+				if(!slotFound) {
 					XmlElement saveElement = xmlDoc.CreateElement ("save" + index.ToString());
 						
 					XmlElement nameElement = xmlDoc.CreateElement ("name");

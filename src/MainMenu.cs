@@ -477,11 +477,11 @@ public class MainMenu : MonoBehaviour
       }
       // "Prinenex" is the default level string meaning the slot has no save; LoadLevelInfoFromXml
       // returns it when no unlockedLevels node is found.
-      string[,] locShopItems = new string[3,2];
+      string[,] locSaveItems = new string[3,2];
       for (int j = 1; j <= 3; j++)
       {
-         locShopItems[j-1, 0] = PlayerPrefs.GetString("Name"+j.ToString(), "Toto");
-         locShopItems[j-1, 1] = PlayerPrefs.GetString("Level"+j.ToString(), "Prinenex");
+         locSaveItems[j-1, 0] = PlayerPrefs.GetString("Name"+j.ToString(), "Toto");
+         locSaveItems[j-1, 1] = PlayerPrefs.GetString("Level"+j.ToString(), "Prinenex");
       }
 
 		// Bouton New Game 1/2/3
@@ -489,14 +489,14 @@ public class MainMenu : MonoBehaviour
 		{
 			//AJOUT DU MODE CONTINUE
 			//si partie déjà commencée
-			if (locShopItems[j-1, 1] != "Prinenex")
+			if (locSaveItems[j-1, 1] != "Prinenex")
 			{
 				//Texte partie
 				GUI.Box(new Rect(optimalWidth/2 - 200, optimalHeight/2 + 60*j, 400, 50), string.Empty);
 				//Nom joueur
-				GUI.Box(new Rect(optimalWidth/2 - 200, optimalHeight/2 + 60*j, 200, 50), locShopItems[j-1, 0]);
+				GUI.Box(new Rect(optimalWidth/2 - 200, optimalHeight/2 + 60*j, 200, 50), locSaveItems[j-1, 0]);
 				//Niveau joueur
-				GUI.Box(new Rect(optimalWidth/2, optimalHeight/2 + 60*j, 200, 50), locShopItems[j-1, 1]);
+				GUI.Box(new Rect(optimalWidth/2, optimalHeight/2 + 60*j, 200, 50), locSaveItems[j-1, 1]);
 
 				//Bouton de selection
 				GUI.SetNextControlName("continue"+j.ToString());
@@ -1099,8 +1099,8 @@ public class MainMenu : MonoBehaviour
 						{
 							string paperBonus = string.Empty;
 							string artworkBonus = string.Empty;
-							XmlNodeList bonusList2 = saveItem.ChildNodes;
-							foreach(XmlNode bonusItem in bonusList2)
+							XmlNodeList bonusContent = saveItem.ChildNodes;
+							foreach(XmlNode bonusItem in bonusContent)
 							{
 								if(bonusItem.Name == "paper")
 								{

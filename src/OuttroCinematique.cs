@@ -56,23 +56,23 @@ public class OuttroCinematique : MonoBehaviour {
 
 
 		//menu-------------		
-		float goOptionInputValue = Input.GetAxisRaw("360_VerticalDPad");
+		float arrowVertValue = Input.GetAxisRaw("360_VerticalDPad");
 		// The D-pad axis counts as pressed beyond ±0.6 so small drift does not move the selection.
-		bool isMovingIndex1Down = goOptionInputValue < -0.6f;
-		bool isMovingIndex1Up = goOptionInputValue > 0.6f;
+		bool isMovingVerticalDown = arrowVertValue < -0.6f;
+		bool isMovingVerticalUp = arrowVertValue > 0.6f;
 		
 		// isPressingDPad makes a held D-pad move the selection once; keyboard arrows need no latch
 		// because GetKeyDown fires only on the press frame.
-		if (Input.GetKeyDown(KeyCode.DownArrow) || (isMovingIndex1Down && !isPressingDPad)) {
+		if (Input.GetKeyDown(KeyCode.DownArrow) || (isMovingVerticalDown && !isPressingDPad)) {
 			isPressingDPad = true;
 			selectedMenuItem = menuSelection(menuOptions,selectedMenuItem,"down");
 		}		
-		if (Input.GetKeyDown(KeyCode.UpArrow) || (isMovingIndex1Up && !isPressingDPad)) {				
+		if (Input.GetKeyDown(KeyCode.UpArrow) || (isMovingVerticalUp && !isPressingDPad)) {				
 			isPressingDPad = true;				
 			selectedMenuItem = menuSelection(menuOptions,selectedMenuItem,"up");				
 		}
 		// The latch is released only once the axis returns inside the dead zone.
-		if(isPressingDPad && !isMovingIndex1Up && !isMovingIndex1Down) {
+		if(isPressingDPad && !isMovingVerticalUp && !isMovingVerticalDown) {
 			isPressingDPad = false;
 		}
 		

@@ -10,8 +10,8 @@ public class ParallaxeAuto : MonoBehaviour {
 
 	private Transform theCamera;
 	
-	private Vector3 playerStartPos;
-	private Vector3 playerCurrentPos;
+	private Vector3 cameraStartPos;
+	private Vector3 cameraCurrentPos;
 	
 	private Vector3 myStartPos;
 	private Vector3 myNewPos;
@@ -21,8 +21,8 @@ public class ParallaxeAuto : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		theCamera = GameObject.FindGameObjectWithTag("MainCamera").transform;
-		playerStartPos = theCamera.position;
-		playerCurrentPos = playerStartPos;
+		cameraStartPos = theCamera.position;
+		cameraCurrentPos = cameraStartPos;
 		
 		
 		myStartPos = transform.position;
@@ -33,8 +33,8 @@ public class ParallaxeAuto : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		playerCurrentPos = theCamera.transform.position;
-		diff = playerCurrentPos - playerStartPos;
+		cameraCurrentPos = theCamera.transform.position;
+		diff = cameraCurrentPos - cameraStartPos;
 		
 		
 		// The position is rebuilt from the start each frame, so the offset does not build up; y

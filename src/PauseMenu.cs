@@ -79,22 +79,22 @@ public class PauseMenu : MonoBehaviour {
 		//if IHM is displayed / game is paused
 		if(pause){
 			//menu handling
-			float goOptionInputValue = Input.GetAxisRaw("360_VerticalDPad");
+			float arrowVertValue = Input.GetAxisRaw("360_VerticalDPad");
 			// Same dead-zone and latch scheme as the cutscene menu: a held D-pad moves the
 			// selection once per push. The latch is shared with the options' horizontal D-pad,
 			// so both must be centred to release it.
-			bool isMovingIndex1Down = goOptionInputValue < -0.6f;
-			bool isMovingIndex1Up = goOptionInputValue > 0.6f;
+			bool isMovingVerticalDown = arrowVertValue < -0.6f;
+			bool isMovingVerticalUp = arrowVertValue > 0.6f;
 			
-			if (Input.GetKeyDown(KeyCode.DownArrow) || (isMovingIndex1Down && !isPressingDPad)) {
+			if (Input.GetKeyDown(KeyCode.DownArrow) || (isMovingVerticalDown && !isPressingDPad)) {
 				isPressingDPad = true;
 				selectedMenuItem = menuSelection(menuOptions,selectedMenuItem,"down");
 			}		
-			if (Input.GetKeyDown(KeyCode.UpArrow) || (isMovingIndex1Up && !isPressingDPad)) {				
+			if (Input.GetKeyDown(KeyCode.UpArrow) || (isMovingVerticalUp && !isPressingDPad)) {				
 				isPressingDPad = true;				
 				selectedMenuItem = menuSelection(menuOptions,selectedMenuItem,"up");				
 			}
-			if(isPressingDPad && !isMovingIndex1Up && !isMovingIndex1Down && Mathf.Abs(Input.GetAxisRaw("360_HorizontalDPad")) <= 0.3f) {
+			if(isPressingDPad && !isMovingVerticalUp && !isMovingVerticalDown && Mathf.Abs(Input.GetAxisRaw("360_HorizontalDPad")) <= 0.3f) {
 				isPressingDPad = false;
 			}
 

@@ -8,7 +8,7 @@ public class XBox360_Axe : MonoBehaviour {
 		
 		private bool cursorLocked = false;
 		private float initial_axis_rot;
-		private Vector2 initial_cusror_dir;
+		private Vector2 initial_cursor_dir;
 		
 		// Use this for initialization
 		void Start () {
@@ -37,8 +37,8 @@ public class XBox360_Axe : MonoBehaviour {
 						if( !cursorLocked )
 						{
 								initial_axis_rot = transform.localRotation.eulerAngles.z;
-								initial_cusror_dir = new Vector2(vert, hrz);
-								initial_cusror_dir.Normalize();
+								initial_cursor_dir = new Vector2(vert, hrz);
+								initial_cursor_dir.Normalize();
 								cursorLocked = true;
 						}
 						else
@@ -51,8 +51,8 @@ public class XBox360_Axe : MonoBehaviour {
 								// product's sign gives its direction. For example, from (1,0) to
 								// (0,1) gives 90 degrees with a positive cross product, so +90. The
 								// clamp keeps a rounded dot product of the same direction at 1.
-								float arc_cos = Mathf.Acos( Mathf.Clamp( initial_cusror_dir.x * curr_cursor_dir.x + initial_cusror_dir.y * curr_cursor_dir.y, -1f, 1f ) ) * Mathf.Rad2Deg;
-								if( initial_cusror_dir.x * curr_cursor_dir.y - initial_cusror_dir.y * curr_cursor_dir.x < 0 )
+								float arc_cos = Mathf.Acos( Mathf.Clamp( initial_cursor_dir.x * curr_cursor_dir.x + initial_cursor_dir.y * curr_cursor_dir.y, -1f, 1f ) ) * Mathf.Rad2Deg;
+								if( initial_cursor_dir.x * curr_cursor_dir.y - initial_cursor_dir.y * curr_cursor_dir.x < 0 )
 										arc_cos = -arc_cos;
 								
 								// While the game is paused (timeScale 0), the rotation is left

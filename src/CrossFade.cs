@@ -153,22 +153,8 @@ public class CrossFade : MonoBehaviour {
 		}
 		
 		
-		Color colorObjetMagique;
-		
-		if(objetMagique.GetComponent<MeshRenderer>())
-		{
-			colorObjetMagique = objetMagique.GetComponent<MeshRenderer>().material.color;
-			
-		}
-		else
-		{
-			colorObjetMagique = objetMagique.GetComponent<SkinnedMeshRenderer>().material.color;
-		}
-		
-	
 		float startColor0 = 0;
 		float stopColor0 = 1;
-		float param0 = colorObjetMagique.a;
 		
 		// The fade lasts 0.5 s. For example, 0.25 s after fadeStart, t0 is 0.5 and alphaParam is
 		// 0.5.
@@ -223,27 +209,13 @@ public class CrossFade : MonoBehaviour {
 		
 
 
-		Color colorObjetTechno;
-		
-		if(objetTechno.GetComponent<MeshRenderer>())
-		{
-			colorObjetTechno = objetTechno.GetComponent<MeshRenderer>().material.color;
-			
-		}
-		else
-		{
-			colorObjetTechno = objetTechno.GetComponent<SkinnedMeshRenderer>().material.color;
-		}
-		
-				
 		float startColor0 = 0.0f;
 		float stopColor0 = 1.0f;
-		float param0 = colorObjetTechno.a;
 		
 		float t0 = Mathf.InverseLerp(fadeStart, fadeStart+.5f , Time.time);
 
 		
-		alphaParam = Mathf.Lerp(0.0f, 1.0f, t0);
+		alphaParam = Mathf.Lerp(startColor0, stopColor0, t0);
 
 		// This inverts the value so it runs from 1 down to 0. At 0.25 s in, alphaParam is 0.5.
 		alphaParam = 1.0f - alphaParam;

@@ -103,7 +103,7 @@ public class PlatformerControllerMOD : MonoBehaviour {
 
     IEnumerator PlayerHit(GameObject player)
     {
-        Transform death=(Transform) Instantiate(DeathFeedbackPrefab,transform.position,transform.localRotation);
+        Instantiate(DeathFeedbackPrefab,transform.position,transform.localRotation);
         player.GetComponent<PlatformerAnimationMOD>().PlayerHit();
         player.GetComponent<PlatformerControllerMOD>().RemoveControl();
         yield return new WaitForSeconds(.5f);
@@ -117,7 +117,7 @@ public class PlatformerControllerMOD : MonoBehaviour {
     /// </summary>
     IEnumerator PlayerDeath(GameObject player)
     {
-        Transform death = (Transform)Instantiate(DeathFeedbackPrefab, transform.position, transform.localRotation);
+        Instantiate(DeathFeedbackPrefab, transform.position, transform.localRotation);
         player.GetComponent<PlatformerAnimationMOD>().PlayerDied();
         player.GetComponent<PlatformerControllerMOD>().RemoveControl();
         yield return new WaitForSeconds(1.5f);

@@ -84,7 +84,7 @@ public class TourelleVH90LanceMissiles : MonoBehaviour {
 				Instantiate(smokePrefab, transform.position - transform.right * 1.5f, transform.localRotation);
 				// Holding the new instance makes currentMissile differ from the prefab until that
 				// missile is destroyed.
-				currentMissile = (Transform)(Instantiate(missilePrefab, transform.position - transform.right * 1.5f, transform.localRotation));
+				currentMissile = Instantiate(missilePrefab, transform.position - transform.right * 1.5f, transform.localRotation);
 				missileLaunching = false;
 		}
 		

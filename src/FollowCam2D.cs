@@ -6,7 +6,7 @@ using UnityEngine;
   *	\brief Script de la camera suivant le perso
   *
   *	\details Ce script permet de faire une camera qui suit le personnage (pour le moment seulement en x et y, pas en z)
-  *  il permet aussi de faire sortir de l'ecran le personnage de quelques pixels afin d'avoir une vue plus dĂ©gagĂ©e. 
+  *  il permet aussi de faire sortir de l'ecran le personnage de quelques pixels afin d'avoir une vue plus dégagée. 
   *	
   *	\version 0.1
   *	\date 05/11/12 
@@ -14,15 +14,15 @@ using UnityEngine;
 
 /*!
   *	\class 
-  *	\brief CamĂ©ra qui suit le personnage
+  *	\brief Caméra qui suit le personnage
   */
 public class FollowCam2D : MonoBehaviour 
 {
 	/// <summary>
 	/// When null, FixedUpdate leaves the camera where it is.
 	/// </summary>
-	public 	Transform 	target;		//!< Permet de passer en paramĂštre la cible que doit suivre la camera
-	private float		origDist;	//!< stock la distance initiale avec la cible (initialisĂ©e au dĂ©marrage du script)
+	public 	Transform 	target;		//!< Permet de passer en paramètre la cible que doit suivre la camera
+	private float		origDist;	//!< stock la distance initiale avec la cible (initialisée au démarrage du script)
 	/// <summary>
 	/// Used negated as the camera z; holding LeftControl makes it five times the start value, e.g.
 	/// 10 gives z = -50.
@@ -31,7 +31,7 @@ public class FollowCam2D : MonoBehaviour
 	/// <summary>
 	/// Added before the bound checks, so the corners limit the camera, not the player.
 	/// </summary>
-	public float 		extraHeight	= 2.0f;		//!< Permet de rajouter de la longueur au regard de la camera pour avoir le personnage un peu sur l'Ă©cran
+	public float 		extraHeight	= 2.0f;		//!< Permet de rajouter de la longueur au regard de la camera pour avoir le personnage un peu sur l'écran
 	public Vector2 		botLeftCorner	= new Vector2 (-100,-100);	//!< Premiere position de la camera
 	public Vector2 		topRightCorner	= new Vector2 ( 100, 100);	//!< Seconde position de la camera
 
@@ -52,7 +52,7 @@ public class FollowCam2D : MonoBehaviour
 		*/	
 	void FixedUpdate () 
 	{
-		//on vĂ©rifie que la cible est bien dĂ©finie
+		//on vérifie que la cible est bien définie
 		if (target)
 		{
 			//on voit s'il faut faire un zoom arriere (appuye sur la touche ctrl gauche)
@@ -61,7 +61,7 @@ public class FollowCam2D : MonoBehaviour
 			else
 				distance=origDist;
 
-			//on crĂ©e la position oĂč la camera va se placer
+			//on crée la position où la camera va se placer
 			Vector3 targetPos = target.position+Vector3.up*extraHeight;
 			
 			//on converti la distance qui est un float en Float3
@@ -80,7 +80,7 @@ public class FollowCam2D : MonoBehaviour
 				targetPos = new Vector3 (targetPos.x , topRightCorner.y, targetPos.z);
 
 
-			//je remarque qu'il ne met pas Ă  la bonne hauteur le joueur car l'ecran ne rempli pas 16:9 mais moins car il depasse le cadre.
+			//je remarque qu'il ne met pas à la bonne hauteur le joueur car l'ecran ne rempli pas 16:9 mais moins car il depasse le cadre.
 			transform.position -= (transform.position - targetPos)*.25f;
 		}
 	}

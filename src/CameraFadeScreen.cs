@@ -89,16 +89,7 @@ public class CameraFadeScreen : MonoBehaviour {
 	public void StartFadeToNextLevel(Color newScreenOverlayColor, float fadeDuration)
 	{
 		changeLevel = true;
-		if (fadeDuration <= 0.0f)
-		{
-			m_TargetScreenOverlayColor = newScreenOverlayColor;
-			SetScreenOverlayColor(newScreenOverlayColor);
-		}
-		else
-		{
-			m_TargetScreenOverlayColor = newScreenOverlayColor;
-			m_DeltaColor = (m_TargetScreenOverlayColor - m_CurrentScreenOverlayColor) / fadeDuration;
-		}
+		StartFade(newScreenOverlayColor, fadeDuration);
 	}
 	
 }
